@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The garage the truck starts from.
+/// </summary>
+public class Garage : MonoBehaviour
+{
+	public Transform spawnPoint;
+}

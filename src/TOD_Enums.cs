@@ -1,0 +1,7 @@
+public enum TOD_AmbientType { Flat }
+
+public enum TOD_FogType { Color }
+
+public enum TOD_ReflectionType { }
+
+public enum TOD_StarsPositionType { Rotating }
