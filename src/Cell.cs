@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// One cell of the world grid; when the truck enters it, the grid is laid out around it.
+/// One cell of the world grid; the grid is laid out around the cell that holds the truck. The
+/// truck touches a cell before its centre is in it, so leaving a cell asks again.
 /// </summary>
 public class Cell : MonoBehaviour
 {
@@ -9,5 +10,9 @@ public class Cell : MonoBehaviour
 		if(other.gameObject.tag == "Player"){
 			GameManager.instance.SetCells();
 		}
+	}
+
+	void OnTriggerExit (Collider other) {
+		OnTriggerEnter(other);
 	}
 }
