@@ -79,12 +79,11 @@ public class End : MonoBehaviour {
         StartCoroutine(checkSpeed());
     }
 
- 	//if the player is moving slowly outside the cargo zone, proceed with the game logic
+ 	//if the player is moving slowly in the zone, proceed with the game logic
 	public void checkPlayerSpeed(){
 	
-	// The slowdown test only ever passes outside the cargo zone, so InCargo is never reached
-	// through this check.
-	if(playerSpeedCheck.dragForce <2 && gameManager.currentGoal.CargoPickup.position != transform.position) {
+	// Once slow enough, the zone's action runs in either zone: InCargo or InEnd.
+	if(playerSpeedCheck.dragForce <2) {
             // Clearing playerPresent first stops the polling loop after this call.
             playerPresent = false;
             stoppedInZone();
