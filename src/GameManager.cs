@@ -210,9 +210,8 @@ public class GameManager : MonoBehaviour
 
 	public void SetTutorial () {
 		if(tutorialState == TutorialState.DeliverCargo){
-			// A goal already on the way means the tutorial delivery was set up; this also needs
-			// currentGoal to be non-null.
-			if(currentGoal.Start != null){
+			// A goal already on the way means the tutorial delivery was set up.
+			if(currentGoal != null){
 				return;
 			}
 			Goal.thisGoal tutorialGoal = new Goal.thisGoal();
@@ -419,6 +418,11 @@ public class GameManager : MonoBehaviour
 		player.GainExperience(100);
 
 		currentGoal = null;
+		// Ending the tutorial's deliveries moves on to GetMission and DriveToFuel.
+		if(tutorialState == TutorialState.DeliverCargo || tutorialState == TutorialState.DeliverAgain){
+			tutorialState ++;
+			ShowTutorial();
+		}
 		Analytics.gua.sendEventHit("Mission","Completed");
 		Account.instance.SaveGame();
 
