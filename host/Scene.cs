@@ -94,8 +94,7 @@ public static class Scene
 			for (int x = -1; x <= 1; x++)
 			{
 				GameObject cell = Make("Cell" + cells.Cells.Count, cells.transform, x * 200, z * 200);
-				BoxCollider box = Box(cell, 200, 200, true);
-				box.size = cells.CellSize;
+				Box(cell, 200, 200, true).size = cells.CellSize;
 				cells.Cells.Add(cell.AddComponent<Cell>());
 			}
 
