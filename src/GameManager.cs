@@ -17,6 +17,7 @@ public class GameManager : MonoBehaviour
 
 	public GameObject cargo;
 	public GameObject endZone;
+	private GameObject counterWeight;
 
 	public GameObject Arrow;
 	public Transform ArrowTarget;
@@ -335,14 +336,13 @@ public class GameManager : MonoBehaviour
 	}
 
 	public void RemoveCounterWeight () {
-		GameObject _counterweight = cargo.transform.FindChild("CounterWeight").transform.gameObject;
-		_counterweight.transform.parent = null;
+		counterWeight = cargo.transform.FindChild("CounterWeight").transform.gameObject;
+		counterWeight.transform.parent = null;
 	}
 
 	public void ConnectCargo () {
-		// Only the y component of the player's quaternion is copied in, not a full yaw rotation,
-		// so the trailer is only aligned roughly before the joint snaps it.
-		cargo.transform.rotation = new Quaternion(cargo.transform.rotation.x,player.transform.rotation.y,cargo.transform.rotation.z,cargo.transform.rotation.w);
+		// The trailer takes the truck's yaw and keeps its own pitch and roll.
+		cargo.transform.rotation = Quaternion.Euler(cargo.transform.eulerAngles.x,player.transform.eulerAngles.y,cargo.transform.eulerAngles.z);
 		cargo.transform.position = new Vector3(player.transform.position.x,cargo.transform.position.y,player.transform.position.z + player.transform.FindChild("ConnectionPoint").localPosition.z);
 		// Shifts the trailer so its ConnectionPoint lines up sideways with the truck's, and pulls
 		// it back by its own hitch's local z.
@@ -367,9 +367,8 @@ public class GameManager : MonoBehaviour
 
 		playerCharacterJoint.connectedBody = cargo.rigidbody;
 		player.Connect();
-		// GameObject.Find removes the first active object named CounterWeight in the scene;
-		// RemoveCounterWeight unparented it from the cargo earlier.
-		Destroy(GameObject.Find("CounterWeight").gameObject);
+		// Removes this cargo's counterweight, which RemoveCounterWeight unparented from it earlier.
+		Destroy(counterWeight);
 		// After coupling, the end zone moves from the pickup to the delivery point.
 		NextGoal();
 
@@ -385,6 +384,8 @@ public class GameManager : MonoBehaviour
 		// destroyed body.
 		Destroy(player.gameObject.GetComponent<CharacterJoint>());
 		Destroy(currentGoal.CargoInstance);
+		// A cargo dropped before it was hitched still has its unparented counterweight.
+		Destroy(counterWeight);
 
 		if(player.trailerProtectionCollider != null){
 			player.trailerProtectionCollider.SetActive(true);

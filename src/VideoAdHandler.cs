@@ -7,6 +7,11 @@ public class VideoAdHandler : MonoBehaviour {
 	private System.Action callBack;
 	
 	void OnEnable(){
+		// The handler kept from an earlier load of the scene stays; this copy goes.
+		if(instance != null && instance != this){
+			Destroy(this.gameObject);
+			return;
+		}
 		instance = this;
 		DontDestroyOnLoad(this.gameObject);
 	}

@@ -14,7 +14,11 @@ public class DeliveryTests
 			p.Do("drive " + pickup.x + " " + pickup.z, "drive " + (pickup.x + 40) + " " + pickup.z, "stop", "wait 1");
 			Assert.Equal(pickup, p.Game.endZone.transform.position);
 			Assert.DoesNotContain(p.Game.player.gameObject.GetComponents<CharacterJoint>(), j => j.connectedBody == goal.CargoInstance.rigidbody);
+			p.Game.player.transform.rotation = Quaternion.Euler(0, 90, 0);
 			p.StopAt(goal.CargoPickup);
+			Quaternion trailer = goal.CargoInstance.transform.rotation;
+			Assert.Equal(0.7071f, trailer.y, 3);
+			Assert.Equal(0.7071f, trailer.w, 3);
 			Assert.Contains(p.Game.player.gameObject.GetComponents<CharacterJoint>(), j => j.connectedBody == goal.CargoInstance.rigidbody);
 			Assert.Null(GameObject.Find("CounterWeight"));
 			Assert.False(p.Game.player.trailerProtectionCollider.activeSelf);

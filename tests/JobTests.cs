@@ -84,6 +84,7 @@ public class JobTests
 			Assert.Equal(0, Time.timeScale);
 			p.Do("press InterfaceManager QuitMission");
 			Assert.True(cargo == null);
+			Assert.Null(GameObject.Find("CounterWeight"));
 			Assert.Null(p.Game.currentGoal);
 			Assert.False(p.Game.endZone.activeSelf || p.UI.PauseScreen.enabled);
 			Assert.Equal(1, Time.timeScale);

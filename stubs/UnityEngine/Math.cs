@@ -42,6 +42,26 @@ namespace UnityEngine
 
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
+		/// <summary>Turns z degrees about z, then x about x, then y about y, as Unity does.</summary>
+		public static Quaternion Euler(float x, float y, float z)
+		{
+			double r = Math.PI / 360, sx = Math.Sin(x * r), cx = Math.Cos(x * r), sy = Math.Sin(y * r), cy = Math.Cos(y * r), sz = Math.Sin(z * r), cz = Math.Cos(z * r);
+			return new Quaternion((float)(cy * sx * cz + sy * cx * sz), (float)(sy * cx * cz - cy * sx * sz), (float)(cy * cx * sz - sy * sx * cz), (float)(cy * cx * cz + sy * sx * sz));
+		}
+
+		/// <summary>The angles Euler takes, each in [0, 360).</summary>
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				double d = 180 / Math.PI;
+				double ex = Math.Asin(Math.Max(-1, Math.Min(1, 2 * (w * x - y * z)))) * d;
+				double ey = Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y)) * d;
+				double ez = Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z)) * d;
+				return new Vector3(Mathf.Repeat((float)ex, 360), Mathf.Repeat((float)ey, 360), Mathf.Repeat((float)ez, 360));
+			}
+		}
+
 		public override string ToString()
 		{
 			return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2}, {3:F2})", x, y, z, w);
