@@ -216,8 +216,8 @@ public class GameManager : MonoBehaviour
 				return;
 			}
 			Goal.thisGoal tutorialGoal = new Goal.thisGoal();
-			int ranCarg = Random.Range(0,TutorialStart.parameters.cargoTypes.Count);
-			tutorialGoal.Cargo = TutorialStart.parameters.cargoTypes[ranCarg];
+			int cargoIndex = Random.Range(0,TutorialStart.parameters.cargoTypes.Count);
+			tutorialGoal.Cargo = TutorialStart.parameters.cargoTypes[cargoIndex];
 			tutorialGoal.Start = TutorialStart.transform;
 			tutorialGoal.CargoPickup = TutorialStart.parameters.cargoSpawn;
 			// The tutorial always delivers to the second linked mission point, so
@@ -351,19 +351,19 @@ public class GameManager : MonoBehaviour
 		CharacterJoint playerCharacterJoint = player.gameObject.AddComponent<CharacterJoint>();
 		// Joint limits and break forces are copied from the CharacterJoint on the CarSetups truck
 		// object, so that object must carry a CharacterJoint.
-		CharacterJoint tmpCharacterJoint = CarSetups.instance.TruckObject.GetComponent<CharacterJoint>();
+		CharacterJoint templateJoint = CarSetups.instance.TruckObject.GetComponent<CharacterJoint>();
 
-		playerCharacterJoint.anchor = tmpCharacterJoint.anchor;
-		playerCharacterJoint.axis = tmpCharacterJoint.axis;
-		playerCharacterJoint.autoConfigureConnectedAnchor = tmpCharacterJoint.autoConfigureConnectedAnchor;
-		playerCharacterJoint.swingAxis = tmpCharacterJoint.swingAxis;
-		playerCharacterJoint.lowTwistLimit = tmpCharacterJoint.lowTwistLimit;
-		playerCharacterJoint.highTwistLimit = tmpCharacterJoint.highTwistLimit;
-		playerCharacterJoint.swing1Limit = tmpCharacterJoint.swing1Limit;
-		playerCharacterJoint.swing2Limit = tmpCharacterJoint.swing2Limit;
-		playerCharacterJoint.breakForce = tmpCharacterJoint.breakForce;
-		playerCharacterJoint.breakTorque = tmpCharacterJoint.breakTorque;
-		playerCharacterJoint.enableCollision = tmpCharacterJoint.enableCollision;
+		playerCharacterJoint.anchor = templateJoint.anchor;
+		playerCharacterJoint.axis = templateJoint.axis;
+		playerCharacterJoint.autoConfigureConnectedAnchor = templateJoint.autoConfigureConnectedAnchor;
+		playerCharacterJoint.swingAxis = templateJoint.swingAxis;
+		playerCharacterJoint.lowTwistLimit = templateJoint.lowTwistLimit;
+		playerCharacterJoint.highTwistLimit = templateJoint.highTwistLimit;
+		playerCharacterJoint.swing1Limit = templateJoint.swing1Limit;
+		playerCharacterJoint.swing2Limit = templateJoint.swing2Limit;
+		playerCharacterJoint.breakForce = templateJoint.breakForce;
+		playerCharacterJoint.breakTorque = templateJoint.breakTorque;
+		playerCharacterJoint.enableCollision = templateJoint.enableCollision;
 
 		playerCharacterJoint.connectedBody = cargo.rigidbody;
 		player.Connect();

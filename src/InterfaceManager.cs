@@ -518,8 +518,8 @@ public class InterfaceManager : MonoBehaviour{
 	public void RightReleased(){
 		player.steerAxisInput -= 1f;
 	}
-	public string IntToCash(float str){
-		string cashString = str.ToString("C");
+	public string IntToCash(float amount){
+		string cashString = amount.ToString("C");
 		string temp = cashString.Substring(0, cashString.Length - 3);
 		cashString = cashString.Replace(".00", string.Empty);
 		return cashString;
