@@ -174,11 +174,11 @@ public class GameManager : MonoBehaviour
 		GameObject truck = Account.instance.currentCar.TruckObject;
 		// Only the position is copied, so the truck is not parented to the spawn point; its
 		// rotation is reset below.
-		truck.transform.position = new Vector3(Account.instance.currentGarage.spawnPoint.position.x,Account.instance.currentGarage.spawnPoint.position.y,Account.instance.currentGarage.spawnPoint.position.z);
-		truck.gameObject.SetActive(true);
+		truck.transform.position = Account.instance.currentGarage.spawnPoint.position;
+		truck.SetActive(true);
 		player = truck.GetComponent<Player>();
 
-		InterfaceManager.instance.mainCam.GetComponent<CarCameras>().target = player.gameObject.transform;
+		InterfaceManager.instance.mainCam.GetComponent<CarCameras>().target = player.transform;
 
 		player.transform.rotation = Quaternion.identity;
 
@@ -336,7 +336,7 @@ public class GameManager : MonoBehaviour
 	}
 
 	public void RemoveCounterWeight () {
-		counterWeight = cargo.transform.FindChild("CounterWeight").transform.gameObject;
+		counterWeight = cargo.transform.FindChild("CounterWeight").gameObject;
 		counterWeight.transform.parent = null;
 	}
 
@@ -406,11 +406,10 @@ public class GameManager : MonoBehaviour
 		ArrowTarget = null;
 		Arrow.SetActive(false);
 		missionContainer.gameObject.SetActive(true);
-		float reward = 0;
 		// Net pay is reward minus crash penalties; when penalties reach the reward, a quarter of
 		// the reward is paid instead, so a delivery never pays zero. Example: reward 200 and
 		// penalty 250 pays 50.
-		reward = currentGoal.Reward - currentGoal.Penalty;
+		float reward = currentGoal.Reward - currentGoal.Penalty;
 		if(reward <= 0){
 			reward = currentGoal.Reward/4;
 		}

@@ -230,8 +230,7 @@ public class InterfaceManager : MonoBehaviour{
 	}
 
 	public void OpenWorldmap(){
-		bool isActive = worldMap.activeSelf ? false : true;
-		worldMap.SetActive(isActive);
+		worldMap.SetActive(!worldMap.activeSelf);
 	}
 
 	public void UpdateCash(){
@@ -241,7 +240,6 @@ public class InterfaceManager : MonoBehaviour{
 		} else {
 			cashString = Account.instance.cash.ToString("C");
 		}
-		string temp = cashString.Substring(0, cashString.Length - 3);
 		cashString = cashString.Replace(".00", string.Empty);
 		Cash.Text = cashString;
 	}
@@ -520,7 +518,6 @@ public class InterfaceManager : MonoBehaviour{
 	}
 	public string IntToCash(float amount){
 		string cashString = amount.ToString("C");
-		string temp = cashString.Substring(0, cashString.Length - 3);
 		cashString = cashString.Replace(".00", string.Empty);
 		return cashString;
 	}

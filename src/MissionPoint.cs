@@ -74,7 +74,7 @@ public class MissionPoint : PointOfInterest
         int cargoIndex = Random.Range(0, parameters.cargoTypes.Count);
 
         goal.Cargo = parameters.cargoTypes[cargoIndex];
-        goal.CargoName = goal.Cargo.GetComponent<CargoType>().cargo.goods[UnityEngine.Random.Range(0, goal.Cargo.GetComponent<CargoType>().cargo.goods.Count)].ToString();
+        goal.CargoName = goal.Cargo.GetComponent<CargoType>().cargo.goods[UnityEngine.Random.Range(0, goal.Cargo.GetComponent<CargoType>().cargo.goods.Count)];
         goal.Start = transform;
 
 
@@ -109,7 +109,7 @@ public class MissionPoint : PointOfInterest
         goal.End = parameters.otherMissionPoints[otherMissionPointIndex].parameters.otherMissionPoints[endmissionindex].parameters.cargoSpawn;
 
         // Sum of the squared leg lengths, so pay grows with the square of distance.
-        goal.Distance = Mathf.RoundToInt((base.gameObject.transform.position - goal.CargoPickup.position).sqrMagnitude + (goal.CargoPickup.position - goal.End.position).sqrMagnitude);
+        goal.Distance = Mathf.RoundToInt((transform.position - goal.CargoPickup.position).sqrMagnitude + (goal.CargoPickup.position - goal.End.position).sqrMagnitude);
         // Whole-number division: a Distance of 300000 pays 75 + 100 = 175.
         goal.Reward = 75L + goal.Distance / 3000L;
 

@@ -29,8 +29,8 @@ public class PrefabPoolManager : MonoBehaviour
         Transform spawnedNPC = NPCs.Spawn(NPCs._perPrefabPoolOptions[variant].prefab);
         // The spawned copy is reset to its prefab's position and rotation, so a reused instance
         // does not keep its last pose.
-        spawnedNPC.transform.position = NPCs._perPrefabPoolOptions[variant].prefab.position;
-        spawnedNPC.transform.rotation = NPCs._perPrefabPoolOptions[variant].prefab.rotation;
+        spawnedNPC.position = NPCs._perPrefabPoolOptions[variant].prefab.position;
+        spawnedNPC.rotation = NPCs._perPrefabPoolOptions[variant].prefab.rotation;
         MyWaypointManager.instance.NPCs.Add(spawnedNPC);
         return spawnedNPC;
 
